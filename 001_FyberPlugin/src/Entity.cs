@@ -177,7 +177,7 @@ public class Entity : MonoBehaviour, Blinkable
     void EntityButtonDelegate(ref POINTER_INFO ptr)
     {
         // All input is ignored unless the puzzle is running.
-        if (puzzle.Mode != Puzzle.GameMode.Running)
+        if (puzzle.Mode != Puzzle.PlayMode.Play)
         {
             return;
         }

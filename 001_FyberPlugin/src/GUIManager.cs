@@ -642,7 +642,7 @@ public class GUIManager : MonoBehaviour
 			
 			// The button faces right (scale 1) from the left shore; otherwise flipVector mirrors
 			// it in x.
-			if(thePuzzle.vehicle.shore.code == Zone.Code.Left)
+			if(thePuzzle.vehicle.shore.code == Zone.Code.ForeShore)
 				boardOffBtn.transform.localScale = Vector3.one;
 			
 			else
@@ -654,7 +654,7 @@ public class GUIManager : MonoBehaviour
 			boardOnBtn.Hide(false);
 			boardOffBtn.Hide(true);
 			
-			if(selectedEntity.GetZone().code == Zone.Code.Left)
+			if(selectedEntity.GetZone().code == Zone.Code.ForeShore)
 				boardOnBtn.transform.localScale = Vector3.one;
 			
 			else
@@ -664,7 +664,7 @@ public class GUIManager : MonoBehaviour
 
 	public void UpdateMoveCounter()
 	{
-		if (thePuzzle.Challenge == Puzzle.ChallengeType.NumberMoves)
+		if (thePuzzle.Challenge == Puzzle.ChallengeType.NumMoves)
 			movesText.Text = string.Format(strMovesMade, thePuzzle.GetNumMovesUsed(), thePuzzle.GetNumMovesPar());
 		else if(thePuzzle.Challenge == Puzzle.ChallengeType.TimeTaken)
 			movesText.Text = string.Format(strTimeTaken, thePuzzle.GetTimeTaken(), thePuzzle.GetTimeTakenPar());

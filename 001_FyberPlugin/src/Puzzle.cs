@@ -609,11 +609,11 @@ public class Puzzle : MonoBehaviour
         return true;
     }
 
-    protected virtual void AnnounceRuleViolation(PuzzleRule violation, Blinkable[] objs = null) // show global error message
+    protected virtual void AnnounceRuleViolation(PuzzleRule violation, params Blinkable[] objs) // show global error message
     {
         SFX.instance.PlayRuleViolation();
 
-        if (objs != null)
+        if (objs != null && objs.Length > 0)
         {
             StartBlink(objs);
         }

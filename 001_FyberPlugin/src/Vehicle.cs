@@ -241,7 +241,7 @@ public class Vehicle : Zone, Blinkable {
 	public void VehicleButtonDelegate(ref POINTER_INFO ptr) {	
 	
 		// Input is ignored outside play so the vehicle cannot be sent during menus or results.
-		if (puzzle.Mode!=Puzzle.GameMode.Playing) return;
+		if (puzzle.Mode!=Puzzle.PlayMode.Play) return;
 		
 		if (ptr.evt== POINTER_INFO.INPUT_EVENT.TAP) {			
 			isDragging = false;
