@@ -58,7 +58,9 @@ public class GamePlayer
                 Input.ReleaseKey(KeyCode.Escape);
                 break;
             case "click":
+                // The GUI draws before it answers a click: one more frame shows the result.
                 GUI.Click(rest);
+                Engine.Frame(FrameTime);
                 break;
             case "wait":
                 float seconds;
