@@ -91,6 +91,9 @@ public static class Advertise
 	//
 	public static void RequestAdvert()
 	{
+		if (GameOptions.instance.dbgDisableAds)
+			return;
+
 		// A cached advert is kept until it is too old to show.
 		if (advert != null && Time.realtimeSinceStartup - advertCachedTime < Constants.FYBER_CACHE_MAX_TIME_ADVERTISEMENTS)
 			return;
@@ -147,19 +150,13 @@ public static class Advertise
 	//
 	public static void ShowTopOfScreenBanner(bool show)
 	{
-		isBannerWanted = show && !GameOptions.instance.dbgDisableAds;
-
-		if (!isBannerWanted)
-		{
-			HideTopOfScreenBanner();
+		HideTopOfScreenBanner();
+		if (!show || GameOptions.instance.dbgDisableAds)
 			return;
-		}
 
 		Start();
-		if (banner != null)
-			banner.Start(null);
-		else
-			Fyber.Request(AdFormat.Banner, OnBannerAvailable, OnBannerNotAvailable, OnBannerNotAvailable);
+		isBannerWanted = true;
+		Fyber.Request(AdFormat.Banner, OnBannerAvailable, OnBannerNotAvailable, OnBannerRequestFailed);
 	}
 
 	public static void HideTopOfScreenBanner()
@@ -167,21 +164,23 @@ public static class Advertise
 		isBannerWanted = false;
 		if (banner != null)
 			banner.Stop();
+		banner = null;
 	}
 
 	private static void OnBannerAvailable(Ad ad)
 	{
-		banner = ad;
 		// The player may have left play before the answer came.
-		if (isBannerWanted)
-			banner.Start(null);
+		if (!isBannerWanted || banner != null)
+			return;
+		banner = ad;
+		banner.Start(null);
 	}
 
 	private static void OnBannerNotAvailable()
 	{
 	}
 
-	private static void OnBannerNotAvailable(string description)
+	private static void OnBannerRequestFailed(string description)
 	{
 		Debug.Log("Banner request failed: " + description);
 	}
