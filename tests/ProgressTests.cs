@@ -1,0 +1,48 @@
+using Xunit;
+
+/// <summary>Job 17 and the GameOptions rules that progress rests on.</summary>
+public class ProgressTests : GameTest
+{
+    [Fact]
+    public void CoinsStarsUnlocksAudioAndSelectedLevelSurviveARestart()
+    {
+        Start();
+        OpenLevel(0);
+        Do("press introStartGameBtn");
+        Cross(Level.GetHintSolution().HintSteps);
+        Do("press winMainMenuBtn", "tap levelBtns2", "tap levelBtns2", "press introMainMenuBtn", "press audioOnBtn");
+
+        string screen = Start("drag slideToPlayBtn 620 0");
+
+        Assert.Contains("levelTitleText: LOG RIDE", screen);
+        Assert.True(Shows(screen, "audioOffBtn"));
+        Assert.False(Find<Music>().GetComponent<UnityEngine.AudioSource>().isPlaying);
+        Assert.Equal(1, Options.GetCoins());
+        Assert.Equal(3, Options.GetPuzzleCompletedStars(0));
+        Assert.True(Options.IsPuzzleUnlocked(2));
+        Assert.False(Options.IsPuzzleUnlocked(1));
+        Assert.Equal(2, Options.GetSelectedLevel());
+    }
+
+    [Fact]
+    public void CoinsNeverGoBelowZero()
+    {
+        Start();
+        Options.SubtractCoins(5);
+        Assert.Equal(0, Options.GetCoins());
+        Options.AddCoins(2);
+        Assert.Equal(2, Options.GetCoins());
+    }
+
+    [Fact]
+    public void ALevelIsUnlockedByItsFlagOrByAStar()
+    {
+        Start();
+        Assert.False(Options.IsPuzzleUnlocked(4));
+        Options.SetPuzzleUnlocked(4, true);
+        Assert.True(Options.IsPuzzleUnlocked(4));
+        Options.SetPuzzleUnlocked(4, false);
+        Options.SetPuzzleCompletedStars(4, 2);
+        Assert.True(Options.IsPuzzleUnlocked(4));
+    }
+}
