@@ -143,7 +143,8 @@ public class GamePlayer
         {
             object selected = typeof(GUIManager).GetField("selectedEntity", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType(typeof(GUIManager)));
             s.AppendLine(string.Format("level {0} {1}: foreshore [{2}]  vehicle at {3} [{4}]  farshore [{5}]  selected {6}",
-                level.id, Constants.GetLevelTitle(level.id), Names(level.foreshore), level.vehicle.shore.name, Names(level.vehicle), Names(level.farshore), selected == null ? "-" : ((Entity)selected).name));
+                level.id, Constants.GetLevelTitle(level.id), Names(level.foreshore.Occupants.OrderBy(e => e.foreShorePosition.x)), level.vehicle.shore.name,
+                Names(level.vehicle.Occupants.OrderBy(e => e.GetVehicleSeatNumber())), Names(level.farshore.Occupants.OrderBy(e => e.farShorePosition.x)), selected == null ? "-" : ((Entity)selected).name));
         }
         if (FyberPlugin.Fyber.BannerShowing)
             s.AppendLine("banner ad at the top");
@@ -163,9 +164,10 @@ public class GamePlayer
         return false;
     }
 
-    static string Names(Zone zone)
+    /// <summary>Left to right: by their spots on a shore, by seat in the vehicle.</summary>
+    static string Names(IEnumerable<Entity> entities)
     {
-        return string.Join(" ", zone.Occupants.Select(e => e.name));
+        return string.Join(" ", entities.Select(e => e.name));
     }
 
     static void Line(StringBuilder s, string label, IEnumerable<string> items)
