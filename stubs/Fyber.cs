@@ -1,7 +1,7 @@
 // Stand-in for the Fyber ad network's SDK (FyberPlugin), with the members the game's Advertise
-// class calls. There is no ad network here: every request is answered "not available" on the next
-// frame, unless a test's own call gives that format an ad or an error. An ad given plays at once
-// and finishes on the next frame; a banner shows until it is stopped.
+// class calls. There is no ad network here: every request is answered "not available" a second of
+// game time later, as if over the network, unless a test's own call gives that format an ad or an
+// error. An ad given plays at once and finishes on the next frame; a banner shows until stopped.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,7 +21,7 @@ namespace FyberPlugin
             Fyber.Print(Format + " started");
             if (Format == AdFormat.Banner)
                 return;
-            Engine.Later(() =>
+            Engine.Later(0, () =>
             {
                 IsShowing = false;
                 Fyber.Print(Format + " finished");
@@ -34,6 +34,7 @@ namespace FyberPlugin
 
     public static class Fyber
     {
+        const float AnswerTime = 1;
         static bool logging;
         static readonly List<Ad> banners = new List<Ad>();
 
@@ -62,7 +63,7 @@ namespace FyberPlugin
             Print(format + " requested");
             string fill;
             bool filled = TestFills.TryGetValue(format, out fill);
-            Engine.Later(() =>
+            Engine.Later(AnswerTime, () =>
             {
                 if (!filled)
                     onNotAvailable();

@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<Action> nextFrame = new List<Action>();
+        static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>>();
         static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         static bool building;
         static int pendingScene = -1;
@@ -53,7 +53,7 @@ namespace UnityEngine
                 Destroy(go);
             invokes.Clear();
             coroutines.Clear();
-            nextFrame.Clear();
+            later.Clear();
             pendingScene = -1;
             Scene = -1;
             HasQuit = false;
@@ -72,8 +72,9 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Input.keyUp = Input.pendingKeyUp;
             Input.pendingKeyUp = null;
-            foreach (Action a in Take(nextFrame))
-                a();
+            foreach (KeyValuePair<float, Action> a in later.ToArray())
+                if (a.Key <= Time.realtimeSinceStartup && later.Remove(a))
+                    a.Value();
 
             foreach (MonoBehaviour b in Running())
                 if (!b.started && Runs(b))
@@ -125,7 +126,8 @@ namespace UnityEngine
 
         internal static void LoadSceneAsync(int index) { pendingScene = index; }
 
-        internal static void Later(Action a) { nextFrame.Add(a); }
+        /// <summary>Runs the action in the first frame that begins the given seconds of game time from now.</summary>
+        internal static void Later(float seconds, Action a) { later.Add(new KeyValuePair<float, Action>(Time.realtimeSinceStartup + seconds, a)); }
 
         internal static void AwakeTree(GameObject go)
         {
@@ -198,13 +200,6 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Running())
                 if (Runs(b) && b.started)
                     b.Send(message);
-        }
-
-        static List<Action> Take(List<Action> list)
-        {
-            List<Action> taken = new List<Action>(list);
-            list.Clear();
-            return taken;
         }
     }
 
