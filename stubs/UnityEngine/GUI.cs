@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum FontStyle { Normal, Bold }
+    public enum FontStyle { Bold }
 
     public class GUIStyleState
     {
