@@ -129,8 +129,7 @@ public class GamePlayer
     {
         StringBuilder s = new StringBuilder();
         s.AppendLine(string.Format(CultureInfo.InvariantCulture, "== scene {0}, {1:0.0} s{2}", Engine.Scene, Time.time, Engine.HasQuit ? ", quit" : ""));
-        List<Transform> shown = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().ToList();
-        Line(s, "shown", shown.Where(t => t.name.EndsWith("(Clone)")).Select(t => t.name));
+        Line(s, "shown", Object.FindObjectsOfType(typeof(Transform)).Select(t => t.name).Where(n => n.EndsWith("(Clone)")));
         Line(s, "panels", Object.FindObjectsOfType(typeof(UIPanelManager)).Cast<UIPanelManager>().Where(m => m.CurrentPanel != null).Select(m => m.CurrentPanel.name));
         List<SpriteRoot> sprites = Object.FindObjectsOfType(typeof(SpriteRoot)).Cast<SpriteRoot>().Where(r => !r.IsHidden() && !InLevel(r)).ToList();
         Line(s, "buttons", sprites.Where(r => r is UIButton).Select(r => r.name));
