@@ -19,6 +19,8 @@ namespace UnityEngine
         static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>>();
         static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         static bool building;
+        // The behaviours on active objects, found anew after anything is activated.
+        static List<MonoBehaviour> running;
         static int pendingScene = -1;
 
         public static int Scene { get; private set; } = -1;
@@ -54,6 +56,7 @@ namespace UnityEngine
             invokes.Clear();
             coroutines.Clear();
             later.Clear();
+            running = null;
             pendingScene = -1;
             Scene = -1;
             HasQuit = false;
@@ -131,6 +134,7 @@ namespace UnityEngine
 
         internal static void AwakeTree(GameObject go)
         {
+            running = null;
             if (building)
                 return;
             foreach (Component c in go.components.ToArray())
@@ -189,10 +193,9 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Running()
         {
-            List<MonoBehaviour> found = new List<MonoBehaviour>();
-            foreach (Component c in ActiveComponents(typeof(MonoBehaviour)))
-                found.Add((MonoBehaviour)c);
-            return found;
+            if (running == null)
+                running = ActiveComponents(typeof(MonoBehaviour)).ConvertAll(c => (MonoBehaviour)c);
+            return running;
         }
 
         static void Call(string message)
