@@ -115,11 +115,11 @@ public class AdsRatingAnalyticsTests : GameTest
     public void LaunchesSessionsAndWinsAreCountedThenThePromptComesAndRateNowOpensTheStore()
     {
         Start("resume");
-        Assert.Equal(1, Find<RateThisApp>().GetCurrentVersionNumSessions());
+        Assert.Equal(2, Find<RateThisApp>().GetCurrentVersionNumSessions());
         Start();
         Start();
         RateThisApp rateThisApp = Find<RateThisApp>();
-        Assert.Equal(2, rateThisApp.GetCurrentVersionNumLaunches());
+        Assert.Equal(3, rateThisApp.GetCurrentVersionNumLaunches());
         Assert.Equal(3, rateThisApp.GetAllVersionsNumLaunches());
         rateThisApp.IncrementSignificantEventCounter(false);
         rateThisApp.IncrementSignificantEventCounter(false);
@@ -138,18 +138,16 @@ public class AdsRatingAnalyticsTests : GameTest
     }
 
     [Fact]
-    public void ANewVersionStartsItsCountsOver()
+    public void ANewVersionsFirstLaunchStartsItsCountsOverAndDoesNotPrompt()
     {
-        Start("resume");
-        Start();
+        MelraLia.HashPrefs.SetString("RTA_CurrentVersion", "0.9");
+        foreach (string count in new[] { "RTA_CVNumLaunches", "RTA_CVNumSessions", "RTA_CVNumSigEvents" })
+            MelraLia.HashPrefs.SetInt(count, 5);
+        Assert.False(Shows(Start(), "askToRatePanel"));
         RateThisApp rateThisApp = Find<RateThisApp>();
         Assert.Equal(1, rateThisApp.GetCurrentVersionNumLaunches());
-        rateThisApp.version = "1.1";
-        Do("resume");
-        Assert.Equal(0, rateThisApp.GetCurrentVersionNumLaunches());
         Assert.Equal(1, rateThisApp.GetCurrentVersionNumSessions());
-        Assert.Equal(2, rateThisApp.GetAllVersionsNumLaunches());
-        Assert.Equal("1.0", rateThisApp.GetFirstVersion());
+        Assert.Equal(0, rateThisApp.GetCurrentVersionNumSigEvents());
     }
 
     [Theory]
@@ -178,7 +176,7 @@ public class AdsRatingAnalyticsTests : GameTest
                 Application.internetReachability = NetworkReachability.NotReachable;
                 break;
             case "too few launches": rateThisApp.minRequiredLaunches = 2; break;
-            case "too few sessions": rateThisApp.minRequiredSessions = 1; break;
+            case "too few sessions": rateThisApp.minRequiredSessions = 2; break;
             case "too few significant events": rateThisApp.minRequiredSigEvents = 1; break;
             case "too few days": rateThisApp.minRequiredDays = 1; break;
             case "rated": rateThisApp.AskForRating("test", true); Do("tap rateNowBtn"); break;

@@ -64,9 +64,8 @@ public class RateThisApp : MonoBehaviour
     private const string prefStringCurrentVersionLastAskedDay = "RTA_CVLastAskedDay";
 
 	/// <summary>
-	/// Unity calls this with false when the app resumes; only resumption counts a session. The
-	/// first-use and version checks run here rather than in Start, so a launch in Start is counted
-	/// before any reset.
+	/// Unity calls this with false just after Awake and when the app resumes; each counts a session.
+	/// The first-use and version checks run here, before Start counts the launch.
 	/// </summary>
 	private void OnApplicationPause(bool b)
     {

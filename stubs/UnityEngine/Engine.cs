@@ -142,6 +142,7 @@ namespace UnityEngine
                 {
                     b.awoken = true;
                     b.Send("Awake");
+                    b.Send("OnApplicationPause", false);
                 }
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.activeInHierarchy)
