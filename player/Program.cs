@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The start: plays the game from commands on standard input, one a line, printing the screen after
 /// each. Options: --prefs FILE (where progress is kept, prefs.txt by default), --screen WIDTHxHEIGHT
-/// (1136x640 by default), --offline, --log (Debug messages to standard error).
+/// (1136x640 by default), --offline, --log (Debug messages, analytics and ads to standard error).
 /// </summary>
 public static class Program
 {

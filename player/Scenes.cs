@@ -70,7 +70,8 @@ public static class Scenes
         guiCamera.gameObject.AddComponent<GuiCameraSizer>();
         guiCamera.gameObject.AddComponent<GuiCameraEnabler>();
 
-        Add<GameOptions>("GameOptions");
+        GameOptions options = Add<GameOptions>("GameOptions");
+        options.dbgLogFlurry = options.dbgLogFyber = Engine.Log != System.IO.TextWriter.Null;
         Music music = Add<Music>("Music");
         music.gameObject.AddComponent<AudioSource>();
         music.musicClips = new[] { new AudioClip("music1", 120), new AudioClip("music2", 120) };

@@ -58,7 +58,7 @@ namespace TORVONO
         void Print(string message)
         {
             if (debugLog)
-                Console.WriteLine("Flurry: " + message);
+                Console.Error.WriteLine("Flurry: " + message);
         }
 
         static string Describe(Dictionary<string, string> parameters)

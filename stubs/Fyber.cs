@@ -82,7 +82,7 @@ namespace FyberPlugin
         internal static void Print(string message)
         {
             if (logging)
-                Console.WriteLine("Fyber: " + message);
+                Console.Error.WriteLine("Fyber: " + message);
         }
     }
 }
