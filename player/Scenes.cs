@@ -119,6 +119,7 @@ public static class Scenes
         gui.menuCommonPanel.transform.parent = gui.panelManager2.transform;
         gui.ruleViolationPanel.transform.parent = gui.panelManager2.transform;
         gui.earnCoinsPanel.transform.parent = gui.panelManager5.transform;
+        gui.menuBG.transform.parent = gui.pauseMenuBG.transform.parent = gui.transform;
         gui.slideToPlayBtn.transform.localPosition = new Vector3(-300, -200, 0);
         for (int i = 1; i <= 5; i++)
         {

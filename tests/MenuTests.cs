@@ -105,7 +105,7 @@ public class MenuTests : GameTest
         string screen = OpenLevel(2);
         Assert.Contains("introLevelTitleText: LOG RIDE", screen);
         Assert.Contains("introLevelScenarioText: " + Constants.GetLevelScenario(2).Replace("\n", "\\n"), screen);
-        Assert.Contains("sprites: background introStar1Full introStar2Full introStar3Full", screen);
+        Assert.Contains("sprites: background menuBG introStar1Full introStar2Full introStar3Full", screen);
 
         screen = Do("press introRulesBtn");
         Assert.True(Shows(screen, "rulesPanel"));

@@ -69,7 +69,7 @@ public class StartAndLevelTests : GameTest
         screen = Cross(Level.GetHintSolution().HintSteps);
         Assert.True(Shows(screen, "winPanel"));
         Assert.Contains("winLevelTitleText: " + Constants.GetLevelTitle(id), screen);
-        Assert.Contains("sprites: background star1Full star2Full star3Full", screen);
+        Assert.Contains("sprites: background menuBG star1Full star2Full star3Full", screen);
         Assert.Equal(3, Options.GetPuzzleCompletedStars(id));
     }
 
@@ -123,7 +123,7 @@ public class StartAndLevelTests : GameTest
         OpenLevel(19);
         Do("press introStartGameBtn", "tap manSmall", "tap bagSmall", "press shipItBtn", "press shipItBtn", "tap manSmall", "tap bagSmall");
         string screen = Cross(Level.GetHintSolution().HintSteps);
-        Assert.Contains("sprites: background star1Full star2Full star3Empty", screen);
+        Assert.Contains("sprites: background menuBG star1Full star2Full star3Empty", screen);
         Assert.Equal(2, Options.GetPuzzleCompletedStars(19));
 
         screen = Do("press nextLevelBtn");
