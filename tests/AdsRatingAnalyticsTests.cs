@@ -60,14 +60,31 @@ public class AdsRatingAnalyticsTests : GameTest
         Fyber.TestFills[AdFormat.RewardedVideo] = null;
         Load(1);
         Fyber.TestFills.Clear();
-        Do("press exitEarnCoinsBtn", "press coinBalanceBtn");
+        Do("press watchVideoBtn");
         player.Wait(1);
+        Options.SubtractCoins(Constants.REWARD_PER_AD);
         Load(2);
         Assert.Equal(2, Options.GetCoins());
         Load(1);
         Assert.Equal(5, Options.GetCoins());
         Load(3);
         Assert.Equal(5, Options.GetCoins());
+    }
+
+    [Fact]
+    public void ALoadedVideoIsKeptWhenThePanelOpensAgainAndPaysWhenWatched()
+    {
+        OpenEarnCoinsInLevel0();
+        Fyber.TestFills[AdFormat.RewardedVideo] = null;
+        Load(1);
+        Fyber.TestFills.Clear();
+        Do("press exitEarnCoinsBtn", "press coinBalanceBtn");
+        player.Wait(1);
+        Assert.True(Shows(Do(), "watchVideoBtn"));
+        int coins = Options.GetCoins();
+        Do("press watchVideoBtn");
+        player.Wait(1);
+        Assert.Equal(coins + Constants.REWARD_PER_AD, Options.GetCoins());
     }
 
     [Fact]

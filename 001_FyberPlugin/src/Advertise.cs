@@ -37,6 +37,10 @@ public static class Advertise
 	//
 	public static void RequestRewardedVideo()
 	{
+		// A loaded video is kept until it is shown.
+		if (rewardedVideo != null)
+			return;
+
 		Start();
 		Fyber.Request(AdFormat.RewardedVideo, OnRewardedVideoAvailable, OnRewardedVideoNotAvailable, OnRewardedVideoRequestFailed);
 	}
