@@ -144,6 +144,7 @@ public class GamePlayer
             s.AppendLine(string.Format("level {0} {1}: foreshore [{2}]  vehicle at {3} [{4}]  farshore [{5}]  selected {6}",
                 level.id, Constants.GetLevelTitle(level.id), Names(level.foreshore.Occupants.OrderBy(e => e.foreShorePosition.x)), level.vehicle.shore.name,
                 Names(level.vehicle.Occupants.OrderBy(e => e.GetVehicleSeatNumber())), Names(level.farshore.Occupants.OrderBy(e => e.farShorePosition.x)), selected == null ? "-" : ((Entity)selected).name));
+            Line(s, "tinted", Object.FindObjectsOfType(typeof(UIButton)).Cast<UIButton>().Where(b => InLevel(b) && !b.color.Equals(Color.white)).Select(b => b.name));
         }
         if (FyberPlugin.Fyber.BannerShowing)
             s.AppendLine("banner ad at the top");
