@@ -13,8 +13,8 @@ using UnityEngine;
 public static class Scenes
 {
     /// <summary>
-    /// The twenty levels of shared/levels.md by id: class, seats, rowers ("all" or names), par
-    /// and, for the timed levels, the time par.
+    /// The twenty levels by id, as the scene's inspector sets them: class, seats, rowers ("all" or
+    /// names), par and, for the timed levels, the time par.
     /// </summary>
     public static readonly string[] Levels =
     {
@@ -86,7 +86,6 @@ public static class Scenes
 
         RateThisApp rateThisApp = Add<RateThisApp>("RateThisApp");
         rateThisApp.appBundle = "com.example.rivercrossing";
-        rateThisApp.appId = "000000000";
         rateThisApp.minRequiredLaunches = 2;
         rateThisApp.minRequiredSessions = 1;
         Fill(rateThisApp, rateThisApp.transform);

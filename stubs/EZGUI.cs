@@ -46,10 +46,8 @@ public class PackedSprite : SpriteBase { }
 
 public class SimpleSprite : SpriteBase
 {
-    public Vector2 lowerLeftPixel;
-
     public void SetPixelDimensions(int w, int h) { SetSize(w, h); }
-    public void SetLowerLeftPixel(int x, int y) { lowerLeftPixel = new Vector2(x, y); }
+    public void SetLowerLeftPixel(int x, int y) { }
 }
 
 public class UIButton : SpriteBase
@@ -69,13 +67,11 @@ public class UIButton : SpriteBase
 public class SpriteText : MonoBehaviour
 {
     public string Text = "";
-    public TextAsset font;
 
     public void Start() { }
 
     public void SetFont(TextAsset font, Material fontMaterial)
     {
-        this.font = font;
         GetComponent<Renderer>().sharedMaterial = fontMaterial;
     }
 }

@@ -38,9 +38,6 @@ namespace FyberPlugin
         static bool logging;
         static readonly List<Ad> banners = new List<Ad>();
 
-        public static string AppId { get; private set; }
-        public static string SecurityToken { get; private set; }
-
         /// <summary>
         /// Set by a test's own call only: the answer that requests of a format get, null for an ad,
         /// else an error's description. A format not listed has no ad.
@@ -51,8 +48,6 @@ namespace FyberPlugin
 
         public static void Start(string appId, string securityToken)
         {
-            AppId = appId;
-            SecurityToken = securityToken;
             Print("started " + appId);
         }
 

@@ -61,7 +61,6 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public string text;
     }
 
     public class AudioClip : Object
@@ -136,7 +135,7 @@ namespace UnityEngine
                 return new Texture { name = name, width = BigEndian(png, 16), height = BigEndian(png, 20) };
             }
             if (File.Exists(file + ".txt"))
-                return new TextAsset { name = name, text = File.ReadAllText(file + ".txt") };
+                return new TextAsset { name = name };
             if (File.Exists(file + ".prefab"))
             {
                 GameObject prefab = new GameObject(name) { isAsset = true };
