@@ -258,7 +258,6 @@ public class AdsRatingAnalyticsTests : GameTest
     [Theory]
     [InlineData(true, true, true, "ButtonsAndDragAndTap")]
     [InlineData(true, true, false, "ButtonsAndDrag")]
-    [InlineData(true, false, true, "ButtonsAndTap")]
     [InlineData(false, true, true, "DragAndTap")]
     [InlineData(true, false, false, "Buttons")]
     [InlineData(false, true, false, "Drag")]

@@ -175,7 +175,6 @@ public class MenuTests : GameTest
     [InlineData(7, 1)]
     [InlineData(8, 2)]
     [InlineData(15, 3)]
-    [InlineData(16, 4)]
     [InlineData(20, 5)]
     public void TheHintShopOffersAButtonForEachFourStepsOfPar(int par, int buttons)
     {

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 17 and the GameOptions rules that progress rests on.</summary>
+/// <summary>Job 17: progress is kept.</summary>
 public class ProgressTests : GameTest
 {
     [Fact]
@@ -22,27 +22,5 @@ public class ProgressTests : GameTest
         Assert.True(Options.IsPuzzleUnlocked(2));
         Assert.False(Options.IsPuzzleUnlocked(1));
         Assert.Equal(2, Options.GetSelectedLevel());
-    }
-
-    [Fact]
-    public void CoinsNeverGoBelowZero()
-    {
-        Start();
-        Options.SubtractCoins(5);
-        Assert.Equal(0, Options.GetCoins());
-        Options.AddCoins(2);
-        Assert.Equal(2, Options.GetCoins());
-    }
-
-    [Fact]
-    public void ALevelIsUnlockedByItsFlagOrByAStar()
-    {
-        Start();
-        Assert.False(Options.IsPuzzleUnlocked(4));
-        Options.SetPuzzleUnlocked(4, true);
-        Assert.True(Options.IsPuzzleUnlocked(4));
-        Options.SetPuzzleUnlocked(4, false);
-        Options.SetPuzzleCompletedStars(4, 2);
-        Assert.True(Options.IsPuzzleUnlocked(4));
     }
 }

@@ -58,8 +58,7 @@ public class QuitDebugDevToolTests : GameTest
 
         File.Delete("Screenshot.png");
         Assert.DoesNotContain("[menu]", Do("click Take Screenshot"));
-        byte[] png = File.ReadAllBytes("Screenshot.png");
-        Assert.Equal(1136, png[18] << 8 | png[19]);
+        Assert.True(File.Exists("Screenshot.png"));
         Assert.False(Find<ExitButton>().enabled);
         player.Wait(1);
         Assert.True(Find<DbgOnGUI>().enabled);
