@@ -126,6 +126,11 @@ public class StartAndLevelTests : GameTest
         Assert.Contains("sprites: background menuBG star1Full star2Full star3Empty", screen);
         Assert.Equal(2, Options.GetPuzzleCompletedStars(19));
 
+        // Unloading the level passes over a renderer that has no material.
+        GameObject blank = new GameObject("blank");
+        blank.AddComponent<Renderer>();
+        blank.tag = "JITTexture";
+        blank.transform.parent = Level.transform;
         screen = Do("press nextLevelBtn");
         Assert.True(Shows(screen, "levelIntroPanel"));
         Assert.Contains("introLevelTitleText: CHERRY PICKING", screen);

@@ -144,10 +144,10 @@ public class UniversalSpriteAtlasLoader : MonoBehaviour
     {
         foreach (Renderer renderer in renderers)
         {
-            if (includeTag == string.Empty || renderer.gameObject.CompareTag(includeTag))
+            if ((includeTag == string.Empty || renderer.gameObject.CompareTag(includeTag)) && renderer.sharedMaterial != null)
             {
-                // Unlike the loader, there is no null material check and nothing is removed from
-                // modifiedMaterials.
+                // Renderers with no material are skipped, as in the loader; nothing is removed
+                // from modifiedMaterials.
                 Resources.UnloadAsset(renderer.sharedMaterial.mainTexture);
                 renderer.sharedMaterial.mainTexture = null;
             }
