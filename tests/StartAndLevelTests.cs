@@ -94,6 +94,13 @@ public class StartAndLevelTests : GameTest
         string screen = Do("press retryBtn");
         Assert.Contains("foreshore [farmer wolf cat mouse]  vehicle at foreshore []", screen);
         Assert.Contains("movesText: MOVES: 0   PAR: 7", screen);
+
+        // Away from the world origin a dragged boat still stops at its dock, and the farmer
+        // boards past half of its own gap to the boat.
+        Level.transform.position = new Vector3(100, 0, 0);
+        Do("drag vehicle -200 0");
+        Assert.Equal(-150f, Level.vehicle.transform.localPosition.x);
+        Assert.Contains("vehicle at foreshore [farmer]", Do("drag farmer 220 0"));
     }
 
     [Fact]

@@ -242,7 +242,7 @@ public class Entity : MonoBehaviour, Blinkable
                 v3 = Camera.main.ScreenToWorldPoint(ptr.devicePos);
                 // Horizontal drag is clamped between the two shore x positions; vertical movement
                 // is not clamped.
-                v3.x = Mathf.Clamp(v3.x + dragOrigin.x, foreShorePosition.x, farShorePosition.x);
+                v3.x = Mathf.Clamp(v3.x + dragOrigin.x, puzzle.foreshore.transform.TransformPoint(foreShorePosition).x, puzzle.farshore.transform.TransformPoint(farShorePosition).x);
                 v3.y = v3.y + dragOrigin.y;
                 v3.z = tr.position.z;
                 tr.position = v3;
@@ -263,8 +263,8 @@ public class Entity : MonoBehaviour, Blinkable
 
                 // Calculate screen point locations of vehicle and shores to determine if object has moved far enough to be considered in a new state
                 float vehicleX = Camera.main.WorldToScreenPoint(puzzle.vehicle.transform.position).x;
-                float farshoreX = Camera.main.WorldToScreenPoint(farShorePosition).x;
-                float foreshoreX = Camera.main.WorldToScreenPoint(foreShorePosition).x;
+                float farshoreX = Camera.main.WorldToScreenPoint(puzzle.farshore.transform.TransformPoint(farShorePosition)).x;
+                float foreshoreX = Camera.main.WorldToScreenPoint(puzzle.foreshore.transform.TransformPoint(foreShorePosition)).x;
 
                 if (zone == puzzle.vehicle.shore) // entity is dragging while in the same state as vehicle
                 {

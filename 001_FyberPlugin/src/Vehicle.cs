@@ -261,7 +261,7 @@ public class Vehicle : Zone, Blinkable {
 			}
 
 			// Dragging is limited to the span between the two docks.
-			v3.x = Mathf.Clamp(v3.x + dragOrigin.x, foreshorePos.x, farshorePos.x);				
+			v3.x = Mathf.Clamp(v3.x + dragOrigin.x, tr.parent.TransformPoint(foreshorePos).x, tr.parent.TransformPoint(farshorePos).x);				
 			
 			
 			v3.y = tr.position.y;
