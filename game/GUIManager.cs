@@ -586,7 +586,7 @@ public class GUIManager : MonoBehaviour
 			{
 				if(colorSelectedEntity)
 				{
-					UIButton btn = selectedEntity.gameObject.GetComponent<UIButton>() as UIButton;
+					UIButton btn = selectedEntity.gameObject.GetComponent<UIButton>();
 					btn.SetColor(Color.white);
 				}
 			}
@@ -595,7 +595,7 @@ public class GUIManager : MonoBehaviour
 			
 			if(colorSelectedEntity || outlineSelectedEntity)
 			{
-				UIButton btn = ((Entity)selectedEntity).gameObject.GetComponent<UIButton>() as UIButton;
+				UIButton btn = selectedEntity.gameObject.GetComponent<UIButton>();
 				
 				if(colorSelectedEntity)
 					btn.SetColor(selectedEntityColor);

@@ -74,8 +74,8 @@ public class LevelGalleryDial : MonoBehaviour
 		waveDistanceFromCenter += (waveDistanceFromCenter/2.0f);// How do we know it's not off screen
 		
 		// Projects that world distance through the GUI camera to get its width in pixels.
-		Vector2 screenSpaceSpan = (Vector2)(guiManager.guiCamera.WorldToScreenPoint(guiManager.guiCamera.transform.position + new Vector3(waveDistanceFromCenter,0,1))
-						- guiManager.guiCamera.WorldToScreenPoint(guiManager.guiCamera.transform.position + Vector3.forward));
+		Vector2 screenSpaceSpan = guiManager.guiCamera.WorldToScreenPoint(guiManager.guiCamera.transform.position + new Vector3(waveDistanceFromCenter,0,1))
+						- guiManager.guiCamera.WorldToScreenPoint(guiManager.guiCamera.transform.position + Vector3.forward);
 		distBetweenButtons = screenSpaceSpan.x;
 		
 		distToSlideToAdvanceButtons = distBetweenButtons * 0.66f; // we only slide buttons when the center button is 66% off screen
