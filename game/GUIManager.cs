@@ -1618,8 +1618,8 @@ public class GUIManager : MonoBehaviour
 		// The grant fires only after three "not available" replies and three manual load presses
 		// since the last success, and only when the balance is below one ad's reward; both
 		// counters reset so the next grant needs three more of each.
-		if (numRewardedVideoNotAvailable >= 3 &&
-		    numRewardedVideoManualRequested >= 3 &&
+		if (numRewardedVideoNotAvailable >= Constants.NUM_NOFILL_AD_REQUESTS_FOR_FREE_COINS &&
+		    numRewardedVideoManualRequested >= Constants.NUM_NOFILL_AD_REQUESTS_FOR_FREE_COINS &&
 		    GameOptions.instance.GetCoins() < Constants.REWARD_PER_AD)
 		{
 			numRewardedVideoNotAvailable = 0;
