@@ -59,13 +59,13 @@ public class Puzzle3Dogs3Cats : Puzzle
 
 		// Passengers are counted on the shore the boat is heading for, so each bank is checked as
 		// it will be after the crossing.
-		Zone farZone = vehicle.shore == farshore ? foreshore : farshore;
-		Zone zoneA = bigdog.GetZone() != vehicle ? bigdog.GetZone() : farZone;
-		Zone zoneB = smalldog1.GetZone() != vehicle ? smalldog1.GetZone() : farZone;
-		Zone zoneC = smalldog2.GetZone() != vehicle ? smalldog2.GetZone() : farZone;
-		Zone zoneD = bigcat.GetZone() != vehicle ? bigcat.GetZone() : farZone;
-		Zone zoneE = smallcat1.GetZone() != vehicle ? smallcat1.GetZone() : farZone;
-		Zone zoneF = smallcat2.GetZone() != vehicle ? smallcat2.GetZone() : farZone;
+		Zone zone_destination = vehicle.shore == farshore ? foreshore : farshore;
+		Zone zoneA = bigdog.GetZone() != vehicle ? bigdog.GetZone() : zone_destination;
+		Zone zoneB = smalldog1.GetZone() != vehicle ? smalldog1.GetZone() : zone_destination;
+		Zone zoneC = smalldog2.GetZone() != vehicle ? smalldog2.GetZone() : zone_destination;
+		Zone zoneD = bigcat.GetZone() != vehicle ? bigcat.GetZone() : zone_destination;
+		Zone zoneE = smallcat1.GetZone() != vehicle ? smallcat1.GetZone() : zone_destination;
+		Zone zoneF = smallcat2.GetZone() != vehicle ? smallcat2.GetZone() : zone_destination;
 
 		int foreKittens = 0;
 		int foreSmallDogs = 0;

@@ -51,14 +51,14 @@ public class PuzzleBakerCatMice : Puzzle
 
 		// The vehicle's occupants are counted on the destination bank, so the rules test each
 		// shore as it will be after the crossing.
-		Zone farZone = vehicle.shore == farshore ? foreshore : farshore;
-		Zone zoneChef = chef1.GetZone() != vehicle ? chef1.GetZone() : farZone;
-		Zone zoneMouse1 = mouse1.GetZone() != vehicle ? mouse1.GetZone() : farZone;
-		Zone zoneMouse2 = mouse2.GetZone() != vehicle ? mouse2.GetZone() : farZone;
-		Zone zoneMouse3 = mouse3.GetZone() != vehicle ? mouse3.GetZone() : farZone;
-		Zone zoneCat1 = cat1.GetZone() != vehicle ? cat1.GetZone() : farZone;
-		Zone zoneCat2 = cat2.GetZone() != vehicle ? cat2.GetZone() : farZone;
-		Zone zoneDonuts = donuts.GetZone() != vehicle ? donuts.GetZone() : farZone;
+		Zone zone_destination = vehicle.shore == farshore ? foreshore : farshore;
+		Zone zoneChef = chef1.GetZone() != vehicle ? chef1.GetZone() : zone_destination;
+		Zone zoneMouse1 = mouse1.GetZone() != vehicle ? mouse1.GetZone() : zone_destination;
+		Zone zoneMouse2 = mouse2.GetZone() != vehicle ? mouse2.GetZone() : zone_destination;
+		Zone zoneMouse3 = mouse3.GetZone() != vehicle ? mouse3.GetZone() : zone_destination;
+		Zone zoneCat1 = cat1.GetZone() != vehicle ? cat1.GetZone() : zone_destination;
+		Zone zoneCat2 = cat2.GetZone() != vehicle ? cat2.GetZone() : zone_destination;
+		Zone zoneDonuts = donuts.GetZone() != vehicle ? donuts.GetZone() : zone_destination;
 
 		int foreChefs = 0;
 		int farChefs = 0;

@@ -78,22 +78,22 @@ public class PuzzleBakersDogCatFish : Puzzle
          return false;
       }
 
-      // We'll make future barrel comparisons easier by setting this variable.
-      Zone homeZone = vehicle.shore == farshore ? foreshore : farshore;
+      // We'll make future zone comparisons easier by setting this variable.
+      Zone zone_destination = vehicle.shore == farshore ? foreshore : farshore;
 
       // For each boat entity, check which zone they're located in.
-      // If they're inside the boat, set their zone as being the boat's homeZone (the zone in which the boat is currently docked).
-      Zone redBakerZone = redBaker.GetZone() != vehicle ? redBaker.GetZone() : homeZone;
-      Zone blueBakerZone = blueBaker.GetZone() != vehicle ? blueBaker.GetZone() : homeZone;
-      Zone redDonuts1Zone = redDonuts1.GetZone() != vehicle ? redDonuts1.GetZone() : homeZone;
-      Zone redDonuts2Zone = redDonuts2.GetZone() != vehicle ? redDonuts2.GetZone() : homeZone;
-      Zone redDonuts3Zone = redDonuts3.GetZone() != vehicle ? redDonuts3.GetZone() : homeZone;
-      Zone blueDonuts1Zone = blueDonuts1.GetZone() != vehicle ? blueDonuts1.GetZone() : homeZone;
-      Zone blueDonuts2Zone = blueDonuts2.GetZone() != vehicle ? blueDonuts2.GetZone() : homeZone;
-      Zone blueDonuts3Zone = blueDonuts3.GetZone() != vehicle ? blueDonuts3.GetZone() : homeZone;
-      Zone dogZone = dog.GetZone() != vehicle ? dog.GetZone() : homeZone;
-      Zone catZone = cat.GetZone() != vehicle ? cat.GetZone() : homeZone;
-      Zone fishZone = fish.GetZone() != vehicle ? fish.GetZone() : homeZone;
+      // If they're inside the boat, set their zone as being zone_destination (the zone the boat is heading for).
+      Zone redBakerZone = redBaker.GetZone() != vehicle ? redBaker.GetZone() : zone_destination;
+      Zone blueBakerZone = blueBaker.GetZone() != vehicle ? blueBaker.GetZone() : zone_destination;
+      Zone redDonuts1Zone = redDonuts1.GetZone() != vehicle ? redDonuts1.GetZone() : zone_destination;
+      Zone redDonuts2Zone = redDonuts2.GetZone() != vehicle ? redDonuts2.GetZone() : zone_destination;
+      Zone redDonuts3Zone = redDonuts3.GetZone() != vehicle ? redDonuts3.GetZone() : zone_destination;
+      Zone blueDonuts1Zone = blueDonuts1.GetZone() != vehicle ? blueDonuts1.GetZone() : zone_destination;
+      Zone blueDonuts2Zone = blueDonuts2.GetZone() != vehicle ? blueDonuts2.GetZone() : zone_destination;
+      Zone blueDonuts3Zone = blueDonuts3.GetZone() != vehicle ? blueDonuts3.GetZone() : zone_destination;
+      Zone dogZone = dog.GetZone() != vehicle ? dog.GetZone() : zone_destination;
+      Zone catZone = cat.GetZone() != vehicle ? cat.GetZone() : zone_destination;
+      Zone fishZone = fish.GetZone() != vehicle ? fish.GetZone() : zone_destination;
 
       // --------------------------------------------------------------------------------------------------------------------------------
       // Do check 'Red Baker NOT with Blue Donuts' and 'Blue Baker NOT with Red Donuts':

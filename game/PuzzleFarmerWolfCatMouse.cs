@@ -51,15 +51,15 @@ public class PuzzleFarmerWolfCatMouse : Puzzle
          return false;
       }
 
-      // We'll make future barrel comparisons easier by setting this variable.
-      Zone homeZone = vehicle.shore == farshore ? foreshore : farshore;
+      // We'll make future zone comparisons easier by setting this variable.
+      Zone zone_destination = vehicle.shore == farshore ? foreshore : farshore;
 
       // For each boat entity, check which zone they're located in.
-      // If they're inside the boat, set their zone as being the boat's homeZone (the zone in which the boat is currently docked).
-      Zone farmerZone = farmer.GetZone() != vehicle ? farmer.GetZone() : homeZone;
-      Zone wolfZone = wolf.GetZone() != vehicle ? wolf.GetZone() : homeZone;
-      Zone catZone = cat.GetZone() != vehicle ? cat.GetZone() : homeZone;
-      Zone mouseZone = mouse.GetZone() != vehicle ? mouse.GetZone() : homeZone;
+      // If they're inside the boat, set their zone as being zone_destination (the zone the boat is heading for).
+      Zone farmerZone = farmer.GetZone() != vehicle ? farmer.GetZone() : zone_destination;
+      Zone wolfZone = wolf.GetZone() != vehicle ? wolf.GetZone() : zone_destination;
+      Zone catZone = cat.GetZone() != vehicle ? cat.GetZone() : zone_destination;
+      Zone mouseZone = mouse.GetZone() != vehicle ? mouse.GetZone() : zone_destination;
 
       // --------------------------------------------------------------------------------------------------------------------------------
       // Do check 'The Wolf CANNOT be alone with the Cat'

@@ -60,17 +60,17 @@ public class PuzzleGorillasAndHumans : Puzzle
          return false;
       }
 
-      // We'll make future barrel comparisons easier by setting this variable.
-      Zone homeZone = vehicle.shore == farshore ? foreshore : farshore;
+      // We'll make future zone comparisons easier by setting this variable.
+      Zone zone_destination = vehicle.shore == farshore ? foreshore : farshore;
 
       // For each boat entity, check which zone they're located in.
-      // If they're inside the boat, set their zone as being the boat's homeZone (the zone in which the boat is currently docked).
-      Zone gorilla1Zone = gorilla1.GetZone() != vehicle ? gorilla1.GetZone() : homeZone;
-      Zone gorilla2Zone = gorilla2.GetZone() != vehicle ? gorilla2.GetZone() : homeZone;
-      Zone gorilla3Zone = gorilla3.GetZone() != vehicle ? gorilla3.GetZone() : homeZone;
-      Zone human1Zone = human1.GetZone() != vehicle ? human1.GetZone() : homeZone;
-      Zone human2Zone = human2.GetZone() != vehicle ? human2.GetZone() : homeZone;
-      Zone human3Zone = human3.GetZone() != vehicle ? human3.GetZone() : homeZone;
+      // If they're inside the boat, set their zone as being zone_destination (the zone the boat is heading for).
+      Zone gorilla1Zone = gorilla1.GetZone() != vehicle ? gorilla1.GetZone() : zone_destination;
+      Zone gorilla2Zone = gorilla2.GetZone() != vehicle ? gorilla2.GetZone() : zone_destination;
+      Zone gorilla3Zone = gorilla3.GetZone() != vehicle ? gorilla3.GetZone() : zone_destination;
+      Zone human1Zone = human1.GetZone() != vehicle ? human1.GetZone() : zone_destination;
+      Zone human2Zone = human2.GetZone() != vehicle ? human2.GetZone() : zone_destination;
+      Zone human3Zone = human3.GetZone() != vehicle ? human3.GetZone() : zone_destination;
 
       // --------------------------------------------------------------------------------------------------------------------------------
       // Do check 'when there are more gorillas than humans, the gorillas eat the humans'

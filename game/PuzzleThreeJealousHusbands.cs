@@ -46,14 +46,14 @@ public class PuzzleThreeJealousHusbands : Puzzle
         }
         // Entities on the boat are treated as already on the shore the boat is heading to, so the
         // check judges the state after the crossing.
-        Zone NoPickUp = (vehicle.shore == farshore) ? foreshore : farshore;
+        Zone zone_destination = (vehicle.shore == farshore) ? foreshore : farshore;
         // Checking cross of restricted zone
-        Zone husband1Zone = (husband1.GetZone() != vehicle) ? husband1.GetZone() : NoPickUp;
-        Zone husband2Zone = (husband2.GetZone() != vehicle) ? husband2.GetZone() : NoPickUp;
-        Zone husband3Zone = (husband3.GetZone() != vehicle) ? husband3.GetZone() : NoPickUp;
-        Zone wife1Zone = (wife1.GetZone() != vehicle) ? wife1.GetZone() : NoPickUp;
-        Zone wife2Zone = (wife2.GetZone() != vehicle) ? wife2.GetZone() : NoPickUp;
-        Zone wife3Zone = (wife3.GetZone() != vehicle) ? wife3.GetZone() : NoPickUp;
+        Zone husband1Zone = (husband1.GetZone() != vehicle) ? husband1.GetZone() : zone_destination;
+        Zone husband2Zone = (husband2.GetZone() != vehicle) ? husband2.GetZone() : zone_destination;
+        Zone husband3Zone = (husband3.GetZone() != vehicle) ? husband3.GetZone() : zone_destination;
+        Zone wife1Zone = (wife1.GetZone() != vehicle) ? wife1.GetZone() : zone_destination;
+        Zone wife2Zone = (wife2.GetZone() != vehicle) ? wife2.GetZone() : zone_destination;
+        Zone wife3Zone = (wife3.GetZone() != vehicle) ? wife3.GetZone() : zone_destination;
 
 
 		// Each wife is checked in turn and only the first violation found is announced.

@@ -50,14 +50,14 @@ public class PuzzleThreeThieves : Puzzle
         }
         // Check the potential effect of the move on the rule.
         // This is only possible because the individual men are never apart (even though they are part of the task).
-        Zone NoPickUp = (vehicle.shore == farshore) ? foreshore : farshore;
+        Zone zone_destination = (vehicle.shore == farshore) ? foreshore : farshore;
         // Checking cross of restricted zone
-        Zone otherMan1 = (manBig.GetZone() != vehicle) ? manBig.GetZone() : NoPickUp;
-        Zone otherMan2 = (manMed.GetZone() != vehicle) ? manMed.GetZone() : NoPickUp;
-        Zone politeMan = (manSmall.GetZone() != vehicle) ? manSmall.GetZone() : NoPickUp;
-        Zone bagbig = (bagBig.GetZone() != vehicle) ? bagBig.GetZone() : NoPickUp;
-        Zone bagmiddle = (bagMedium.GetZone() != vehicle) ? bagMedium.GetZone() : NoPickUp;
-        Zone bagsmall = (bagSmall.GetZone() != vehicle) ? bagSmall.GetZone() : NoPickUp;
+        Zone otherMan1 = (manBig.GetZone() != vehicle) ? manBig.GetZone() : zone_destination;
+        Zone otherMan2 = (manMed.GetZone() != vehicle) ? manMed.GetZone() : zone_destination;
+        Zone politeMan = (manSmall.GetZone() != vehicle) ? manSmall.GetZone() : zone_destination;
+        Zone bagbig = (bagBig.GetZone() != vehicle) ? bagBig.GetZone() : zone_destination;
+        Zone bagmiddle = (bagMedium.GetZone() != vehicle) ? bagMedium.GetZone() : zone_destination;
+        Zone bagsmall = (bagSmall.GetZone() != vehicle) ? bagSmall.GetZone() : zone_destination;
 
         // Value of men and of bags on foreshore and farshore
         int valueForeshore = 0;

@@ -37,14 +37,14 @@ public class PuzzleTwoFamilies : Puzzle
             return false;
         }
         // Checking cross of restricted zone
-        Zone NoPickUp = (vehicle.shore == farshore) ? foreshore : farshore;
-        Zone ffZone = (firstFather.GetZone() != vehicle) ? firstFather.GetZone() : NoPickUp;
-        Zone fmZone = (firstMother.GetZone() != vehicle) ? firstMother.GetZone() : NoPickUp;
-        Zone fcZone = (firstChild.GetZone() != vehicle) ? firstChild.GetZone() : NoPickUp;
+        Zone zone_destination = (vehicle.shore == farshore) ? foreshore : farshore;
+        Zone ffZone = (firstFather.GetZone() != vehicle) ? firstFather.GetZone() : zone_destination;
+        Zone fmZone = (firstMother.GetZone() != vehicle) ? firstMother.GetZone() : zone_destination;
+        Zone fcZone = (firstChild.GetZone() != vehicle) ? firstChild.GetZone() : zone_destination;
 
-        Zone sfZone = (secondFather.GetZone() != vehicle) ? secondFather.GetZone() : NoPickUp;
-        Zone smZone = (secondMother.GetZone() != vehicle) ? secondMother.GetZone() : NoPickUp;
-        Zone scZone = (secondChild.GetZone() != vehicle) ? secondChild.GetZone() : NoPickUp;
+        Zone sfZone = (secondFather.GetZone() != vehicle) ? secondFather.GetZone() : zone_destination;
+        Zone smZone = (secondMother.GetZone() != vehicle) ? secondMother.GetZone() : zone_destination;
+        Zone scZone = (secondChild.GetZone() != vehicle) ? secondChild.GetZone() : zone_destination;
 
         // Check the potential effect of the move
         // If the first child is not on the ship, the child must be in either the father's zone or the mother's zone

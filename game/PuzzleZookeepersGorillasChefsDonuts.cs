@@ -40,16 +40,16 @@ public class PuzzleZookeepersGorillasChefsDonuts : Puzzle
             return false;
         }
 		// Checking cross of restricted zone
-        Zone NoPickUp = (vehicle.shore == farshore) ? foreshore : farshore;
-        Zone rbZone = (this.redBaker.GetZone() != vehicle) ? this.redBaker.GetZone() : NoPickUp;
-        Zone bbZone = (this.blueBaker.GetZone() != vehicle) ? this.blueBaker.GetZone() : NoPickUp;
-		Zone rdZone = (this.redDonuts1.GetZone() != vehicle)? this.redDonuts1.GetZone(): NoPickUp;
-		Zone bdZone = (this.blueDonuts1.GetZone() != vehicle)? this.blueDonuts1.GetZone(): NoPickUp;
-		Zone zk1 = (this.zookeeper1.GetZone() != vehicle)? this.zookeeper1.GetZone(): NoPickUp;
-		Zone zk2 = (this.zookeeper2.GetZone() != vehicle)? this.zookeeper2.GetZone(): NoPickUp;
-		Zone g1 = (this.gorilla1.GetZone() != vehicle)? this.gorilla1.GetZone(): NoPickUp;
-		Zone g2 = (this.gorilla2.GetZone() != vehicle)? this.gorilla2.GetZone(): NoPickUp;
-		Zone g3 = (this.gorilla3.GetZone() != vehicle)? this.gorilla3.GetZone(): NoPickUp;
+        Zone zone_destination = (vehicle.shore == farshore) ? foreshore : farshore;
+        Zone rbZone = (this.redBaker.GetZone() != vehicle) ? this.redBaker.GetZone() : zone_destination;
+        Zone bbZone = (this.blueBaker.GetZone() != vehicle) ? this.blueBaker.GetZone() : zone_destination;
+		Zone rdZone = (this.redDonuts1.GetZone() != vehicle)? this.redDonuts1.GetZone(): zone_destination;
+		Zone bdZone = (this.blueDonuts1.GetZone() != vehicle)? this.blueDonuts1.GetZone(): zone_destination;
+		Zone zk1 = (this.zookeeper1.GetZone() != vehicle)? this.zookeeper1.GetZone(): zone_destination;
+		Zone zk2 = (this.zookeeper2.GetZone() != vehicle)? this.zookeeper2.GetZone(): zone_destination;
+		Zone g1 = (this.gorilla1.GetZone() != vehicle)? this.gorilla1.GetZone(): zone_destination;
+		Zone g2 = (this.gorilla2.GetZone() != vehicle)? this.gorilla2.GetZone(): zone_destination;
+		Zone g3 = (this.gorilla3.GetZone() != vehicle)? this.gorilla3.GetZone(): zone_destination;
 		
 		// hFs/hFa and gFs/gFa count humans and gorillas on the foreshore and farshore; zookeepers
 		// and both bakers count as humans.
