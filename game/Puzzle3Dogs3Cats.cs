@@ -60,169 +60,167 @@ public class Puzzle3Dogs3Cats : Puzzle
 		// Passengers are counted on the shore the boat is heading for, so each bank is checked as
 		// it will be after the crossing.
 		Zone zone_destination = vehicle.shore == farshore ? foreshore : farshore;
-		Zone zoneA = bigdog.GetZone() != vehicle ? bigdog.GetZone() : zone_destination;
-		Zone zoneB = smalldog1.GetZone() != vehicle ? smalldog1.GetZone() : zone_destination;
-		Zone zoneC = smalldog2.GetZone() != vehicle ? smalldog2.GetZone() : zone_destination;
-		Zone zoneD = bigcat.GetZone() != vehicle ? bigcat.GetZone() : zone_destination;
-		Zone zoneE = smallcat1.GetZone() != vehicle ? smallcat1.GetZone() : zone_destination;
-		Zone zoneF = smallcat2.GetZone() != vehicle ? smallcat2.GetZone() : zone_destination;
+		Zone bigdogZone = bigdog.GetZone() != vehicle ? bigdog.GetZone() : zone_destination;
+		Zone smalldog1Zone = smalldog1.GetZone() != vehicle ? smalldog1.GetZone() : zone_destination;
+		Zone smalldog2Zone = smalldog2.GetZone() != vehicle ? smalldog2.GetZone() : zone_destination;
+		Zone bigcatZone = bigcat.GetZone() != vehicle ? bigcat.GetZone() : zone_destination;
+		Zone smallcat1Zone = smallcat1.GetZone() != vehicle ? smallcat1.GetZone() : zone_destination;
+		Zone smallcat2Zone = smallcat2.GetZone() != vehicle ? smallcat2.GetZone() : zone_destination;
 
-		int foreKittens = 0;
-		int foreSmallDogs = 0;
-		int forePorbeagles = 0;
-		int foreWhippets = 0;
 		int foreSmallCats = 0;
-		int foreGoldfish = 0;
+		int foreDogs = 0;
+		int foreBigDogs = 0;
+		int foreSmallDogs = 0;
+		int foreCats = 0;
+		int foreBigCats = 0;
 
-		int farKittens = 0;
-		int farSmallDogs = 0;
-		int farPorbeagles = 0;
-		int farWhippets = 0;
 		int farSmallCats = 0;
-		int farGoldfish = 0;
+		int farDogs = 0;
+		int farBigDogs = 0;
+		int farSmallDogs = 0;
+		int farCats = 0;
+		int farBigCats = 0;
 
-		// Each dog adds to the small-dog total, whatever its name; the big dog also counts as a
-		// Porbeagle and the small dogs as Whippets.
-		if (zoneA == foreshore)
+		// Each dog adds to the dog total, and to the big-dog or small-dog total by its size.
+		if (bigdogZone == foreshore)
 		{
+			foreDogs++;
+			foreBigDogs++;
+		}
+		else
+		{
+			farDogs++;
+			farBigDogs++;
+		}
+
+		if (smalldog1Zone == foreshore)
+		{
+			foreDogs++;
 			foreSmallDogs++;
-			forePorbeagles++;
 		}
 		else
 		{
+			farDogs++;
 			farSmallDogs++;
-			farPorbeagles++;
 		}
 
-		if (zoneB == foreshore)
+		if (smalldog2Zone == foreshore)
 		{
+			foreDogs++;
 			foreSmallDogs++;
-			foreWhippets++;
 		}
 		else
 		{
+			farDogs++;
 			farSmallDogs++;
-			farWhippets++;
 		}
 
-		if (zoneC == foreshore)
+		// Likewise, every cat adds to the cat total, and to the big-cat or small-cat total.
+		if (bigcatZone == foreshore)
 		{
-			foreSmallDogs++;
-			foreWhippets++;
+			foreCats++;
+			foreBigCats++;
 		}
 		else
 		{
-			farSmallDogs++;
-			farWhippets++;
+			farCats++;
+			farBigCats++;
 		}
 
-		// Likewise, every cat adds to the small-cat total; the big cat counts as Goldfish and the
-		// small cats as Kittens.
-		if (zoneD == foreshore)
+		if (smallcat1Zone == foreshore)
 		{
+			foreCats++;
 			foreSmallCats++;
-			foreGoldfish++;
 		}
 		else
 		{
+			farCats++;
 			farSmallCats++;
-			farGoldfish++;
 		}
 
-		if (zoneE == foreshore)
+		if (smallcat2Zone == foreshore)
 		{
+			foreCats++;
 			foreSmallCats++;
-			foreKittens++;
 		}
 		else
 		{
+			farCats++;
 			farSmallCats++;
-			farKittens++;
-		}
-
-		if (zoneF == foreshore)
-		{
-			foreSmallCats++;
-			foreKittens++;
-		}
-		else
-		{
-			farSmallCats++;
-			farKittens++;
 		}
 
 		// A shore fails when dogs outnumber cats and at least one cat is there: 2 dogs with 1 cat
 		// fails, while 2 dogs alone pass.
-		if (foreSmallDogs > foreSmallCats && foreSmallCats != 0) // Dogs win
+		if (foreDogs > foreCats && foreCats != 0) // Dogs win
 		{
 			// Array size matches the members counted on this shore, and each entity sits in at
 			// most one shore slot.
-			Blinkable[] objs = new Blinkable[foreSmallDogs + foreSmallCats];
+			Blinkable[] objs = new Blinkable[foreDogs + foreCats];
 			int indice = 0;
-			if (zoneA == foreshore) objs[indice++] = bigdog;
-			if (zoneB == foreshore) objs[indice++] = smalldog1;
-			if (zoneC == foreshore) objs[indice++] = smalldog2;
-			if (zoneD == foreshore) objs[indice++] = bigcat;
-			if (zoneE == foreshore) objs[indice++] = smallcat1;
-			if (zoneF == foreshore) objs[indice++] = smallcat2;
+			if (bigdogZone == foreshore) objs[indice++] = bigdog;
+			if (smalldog1Zone == foreshore) objs[indice++] = smalldog1;
+			if (smalldog2Zone == foreshore) objs[indice++] = smalldog2;
+			if (bigcatZone == foreshore) objs[indice++] = bigcat;
+			if (smallcat1Zone == foreshore) objs[indice++] = smallcat1;
+			if (smallcat2Zone == foreshore) objs[indice++] = smallcat2;
 
 			AnnounceRuleViolation(ruleDogsVsCats, objs);
 			return false;
 		}
-		else if (farSmallDogs > farSmallCats && farSmallCats != 0) // Dogs win
+		else if (farDogs > farCats && farCats != 0) // Dogs win
 		{
-			Blinkable[] objs = new Blinkable[farSmallDogs + farSmallCats];
+			Blinkable[] objs = new Blinkable[farDogs + farCats];
 			int indice = 0;
-			if (zoneA == farshore) objs[indice++] = bigdog;
-			if (zoneB == farshore) objs[indice++] = smalldog1;
-			if (zoneC == farshore) objs[indice++] = smalldog2;
-			if (zoneD == farshore) objs[indice++] = bigcat;
-			if (zoneE == farshore) objs[indice++] = smallcat1;
-			if (zoneF == farshore) objs[indice++] = smallcat2;
+			if (bigdogZone == farshore) objs[indice++] = bigdog;
+			if (smalldog1Zone == farshore) objs[indice++] = smalldog1;
+			if (smalldog2Zone == farshore) objs[indice++] = smalldog2;
+			if (bigcatZone == farshore) objs[indice++] = bigcat;
+			if (smallcat1Zone == farshore) objs[indice++] = smallcat1;
+			if (smallcat2Zone == farshore) objs[indice++] = smallcat2;
 
 			AnnounceRuleViolation(ruleDogsVsCats, objs);
 			return false;
 		}
-		else if (forePorbeagles >= foreWhippets && foreWhippets != 0 && foreSmallCats == 0) // Porbeagles win
+		else if (foreBigDogs >= foreSmallDogs && foreSmallDogs != 0 && foreCats == 0) // Big dog wins
 		{
-			Blinkable[] objs = new Blinkable[forePorbeagles + foreWhippets];
+			Blinkable[] objs = new Blinkable[foreBigDogs + foreSmallDogs];
 			int indice = 0;
-			if (zoneA == foreshore) objs[indice++] = bigdog;
-			if (zoneB == foreshore) objs[indice++] = smalldog1;
-			if (zoneC == foreshore) objs[indice++] = smalldog2;
+			if (bigdogZone == foreshore) objs[indice++] = bigdog;
+			if (smalldog1Zone == foreshore) objs[indice++] = smalldog1;
+			if (smalldog2Zone == foreshore) objs[indice++] = smalldog2;
 
 			AnnounceRuleViolation(ruleBigDogVsSmallDogs, objs);
 			return false;
 		}
-		else if (farPorbeagles >= farWhippets && farWhippets != 0 && farSmallCats == 0) // Porbeagles win
+		else if (farBigDogs >= farSmallDogs && farSmallDogs != 0 && farCats == 0) // Big dog wins
 		{
-			Blinkable[] objs = new Blinkable[farPorbeagles + farWhippets];
+			Blinkable[] objs = new Blinkable[farBigDogs + farSmallDogs];
 			int indice = 0;
-			if (zoneA == farshore) objs[indice++] = bigdog;
-			if (zoneB == farshore) objs[indice++] = smalldog1;
-			if (zoneC == farshore) objs[indice++] = smalldog2;
+			if (bigdogZone == farshore) objs[indice++] = bigdog;
+			if (smalldog1Zone == farshore) objs[indice++] = smalldog1;
+			if (smalldog2Zone == farshore) objs[indice++] = smalldog2;
 
 			AnnounceRuleViolation(ruleBigDogVsSmallDogs, objs);
 			return false;
 		}
-		else if (foreGoldfish >= foreKittens && foreKittens != 0 && foreSmallDogs == 0) // Goldfish win
+		else if (foreBigCats >= foreSmallCats && foreSmallCats != 0 && foreDogs == 0) // Big cat wins
 		{
-			Blinkable[] objs = new Blinkable[foreGoldfish + foreKittens];
+			Blinkable[] objs = new Blinkable[foreBigCats + foreSmallCats];
 			int indice = 0;
-			if (zoneD == foreshore) objs[indice++] = bigcat;
-			if (zoneE == foreshore) objs[indice++] = smallcat1;
-			if (zoneF == foreshore) objs[indice++] = smallcat2;
+			if (bigcatZone == foreshore) objs[indice++] = bigcat;
+			if (smallcat1Zone == foreshore) objs[indice++] = smallcat1;
+			if (smallcat2Zone == foreshore) objs[indice++] = smallcat2;
 
 			AnnounceRuleViolation(ruleBigCatVsSmallCats, objs);
 			return false;
 		}
-		else if (farGoldfish >= farKittens && farKittens != 0 && farSmallDogs == 0) // Goldfish win
+		else if (farBigCats >= farSmallCats && farSmallCats != 0 && farDogs == 0) // Big cat wins
 		{
-			Blinkable[] objs = new Blinkable[farGoldfish + farKittens];
+			Blinkable[] objs = new Blinkable[farBigCats + farSmallCats];
 			int indice = 0;
-			if (zoneD == farshore) objs[indice++] = bigcat;
-			if (zoneE == farshore) objs[indice++] = smallcat1;
-			if (zoneF == farshore) objs[indice++] = smallcat2;
+			if (bigcatZone == farshore) objs[indice++] = bigcat;
+			if (smallcat1Zone == farshore) objs[indice++] = smallcat1;
+			if (smallcat2Zone == farshore) objs[indice++] = smallcat2;
 
 			AnnounceRuleViolation(ruleBigCatVsSmallCats, objs);
 			return false;
