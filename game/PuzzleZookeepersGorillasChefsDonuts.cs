@@ -41,129 +41,125 @@ public class PuzzleZookeepersGorillasChefsDonuts : Puzzle
         }
 		// Checking cross of restricted zone
         Zone zone_destination = (vehicle.shore == farshore) ? foreshore : farshore;
-        Zone rbZone = (this.redBaker.GetZone() != vehicle) ? this.redBaker.GetZone() : zone_destination;
-        Zone bbZone = (this.blueBaker.GetZone() != vehicle) ? this.blueBaker.GetZone() : zone_destination;
-		Zone rdZone = (this.redDonuts1.GetZone() != vehicle)? this.redDonuts1.GetZone(): zone_destination;
-		Zone bdZone = (this.blueDonuts1.GetZone() != vehicle)? this.blueDonuts1.GetZone(): zone_destination;
-		Zone zk1 = (this.zookeeper1.GetZone() != vehicle)? this.zookeeper1.GetZone(): zone_destination;
-		Zone zk2 = (this.zookeeper2.GetZone() != vehicle)? this.zookeeper2.GetZone(): zone_destination;
-		Zone g1 = (this.gorilla1.GetZone() != vehicle)? this.gorilla1.GetZone(): zone_destination;
-		Zone g2 = (this.gorilla2.GetZone() != vehicle)? this.gorilla2.GetZone(): zone_destination;
-		Zone g3 = (this.gorilla3.GetZone() != vehicle)? this.gorilla3.GetZone(): zone_destination;
+        Zone redBakerZone = (this.redBaker.GetZone() != vehicle) ? this.redBaker.GetZone() : zone_destination;
+        Zone blueBakerZone = (this.blueBaker.GetZone() != vehicle) ? this.blueBaker.GetZone() : zone_destination;
+		Zone redDonuts1Zone = (this.redDonuts1.GetZone() != vehicle)? this.redDonuts1.GetZone(): zone_destination;
+		Zone blueDonuts1Zone = (this.blueDonuts1.GetZone() != vehicle)? this.blueDonuts1.GetZone(): zone_destination;
+		Zone zookeeper1Zone = (this.zookeeper1.GetZone() != vehicle)? this.zookeeper1.GetZone(): zone_destination;
+		Zone zookeeper2Zone = (this.zookeeper2.GetZone() != vehicle)? this.zookeeper2.GetZone(): zone_destination;
+		Zone gorilla1Zone = (this.gorilla1.GetZone() != vehicle)? this.gorilla1.GetZone(): zone_destination;
+		Zone gorilla2Zone = (this.gorilla2.GetZone() != vehicle)? this.gorilla2.GetZone(): zone_destination;
+		Zone gorilla3Zone = (this.gorilla3.GetZone() != vehicle)? this.gorilla3.GetZone(): zone_destination;
 		
-		// hFs/hFa and gFs/gFa count humans and gorillas on the foreshore and farshore; zookeepers
-		// and both bakers count as humans.
-		int hFs = 0;
-		int hFa = 0;
+		// Zookeepers and both bakers count as humans.
+		int humansForeshore = 0;
+		int humansFarshore = 0;
 		
-		int gFs = 0;
-		int gFa = 0;
+		int gorillasForeshore = 0;
+		int gorillasFarshore = 0;
 		
 		
-		int rdCs = 0;
-		int rdCa = 0;
-		int rdSCs = 0;
-		int rdSCa = 0;
+		int redBakerFarshore = 0;
+		int redBakerForeshore = 0;
+		int redDonutsFarshore = 0;
+		int redDonutsForeshore = 0;
 		
-		int bdCs = 0;
-		int bdCa = 0;
-		int bdSCs = 0;
-		int bdSCa = 0;
+		int blueBakerFarshore = 0;
+		int blueBakerForeshore = 0;
+		int blueDonutsFarshore = 0;
+		int blueDonutsForeshore = 0;
 		
-		if (zk1 == foreshore){
-			hFs++;
+		if (zookeeper1Zone == foreshore){
+			humansForeshore++;
 		}
 		else {
-			hFa++;
+			humansFarshore++;
 		}
-		if (zk2 == foreshore) {
-			hFs++;
+		if (zookeeper2Zone == foreshore) {
+			humansForeshore++;
 		}
 		else {
-			hFa++;
+			humansFarshore++;
 		}
-		// Baker counters are reversed on purpose: rdCa counts the red baker on the foreshore, and
-		// rdCs counts the farshore. The donut counters below follow the same pairing, so each test
-		// compares like with like.
-		if (rbZone == foreshore){
-			hFs++;
-			rdCa++;
+		if (redBakerZone == foreshore){
+			humansForeshore++;
+			redBakerForeshore++;
 		}
 		else{
-			hFa++;
-			rdCs++;
+			humansFarshore++;
+			redBakerFarshore++;
 		}
 			
-		if (bbZone == foreshore){
-			hFs++;
-			bdCa++;
+		if (blueBakerZone == foreshore){
+			humansForeshore++;
+			blueBakerForeshore++;
 		}
 		else{
-			hFa++;
-			bdCs++;
+			humansFarshore++;
+			blueBakerFarshore++;
 		}
 		
 		
-		if (g1 == foreshore){
-			gFs++;
+		if (gorilla1Zone == foreshore){
+			gorillasForeshore++;
 		}
 		else {
-			gFa++;
+			gorillasFarshore++;
 		}
-		if (g2 == foreshore){
-			gFs++;
-		}
-		else {
-			gFa++;
-		}
-		if (g3 == foreshore){
-			gFs++;
+		if (gorilla2Zone == foreshore){
+			gorillasForeshore++;
 		}
 		else {
-			gFa++;
+			gorillasFarshore++;
+		}
+		if (gorilla3Zone == foreshore){
+			gorillasForeshore++;
+		}
+		else {
+			gorillasFarshore++;
 		}
 			
 		//donut zones
-		if (rdZone == foreshore) {
-			rdSCa++;
+		if (redDonuts1Zone == foreshore) {
+			redDonutsForeshore++;
 		}
 		else {
-			rdSCs++;
+			redDonutsFarshore++;
 		}
 		
-		if (bdZone == foreshore) {
-			bdSCa++;
+		if (blueDonuts1Zone == foreshore) {
+			blueDonutsForeshore++;
 		}
 		else {
-			bdSCs++;
+			blueDonutsFarshore++;
 		}
 		
 		
-		// Example: 2 gorillas with 1 human fails, but 3 gorillas with no humans passes because hFs
-		// is 0.
-		if (gFs > hFs && hFs > 0) {//gorilla and human rule
-			Blinkable[] sa = new Blinkable[gFs+hFs];
+		// Example: 2 gorillas with 1 human fails, but 3 gorillas with no humans passes because
+		// humansForeshore is 0.
+		if (gorillasForeshore > humansForeshore && humansForeshore > 0) {//gorilla and human rule
+			Blinkable[] sa = new Blinkable[gorillasForeshore+humansForeshore];
 			int k = 0;
 			
-			if (g1 == foreshore) {
+			if (gorilla1Zone == foreshore) {
 				sa[k++] = this.gorilla1;
 			}
-			if (g2 == foreshore) {
+			if (gorilla2Zone == foreshore) {
 				sa[k++] = this.gorilla2;
 			}
-			if (g3 == foreshore) {
+			if (gorilla3Zone == foreshore) {
 				sa[k++] = this.gorilla3;
 			}
-			if (zk1 == foreshore) {
+			if (zookeeper1Zone == foreshore) {
 				sa[k++] = this.zookeeper1;
 			}
-			if (zk2 == foreshore) {
+			if (zookeeper2Zone == foreshore) {
 				sa[k++] = this.zookeeper2;
 			}
-			if (rbZone == foreshore) {
+			if (redBakerZone == foreshore) {
 				sa[k++] = this.redBaker;
 			}
-			if (bbZone == foreshore) {
+			if (blueBakerZone == foreshore) {
 				sa[k++] = this.blueBaker;
 			}
 			
@@ -171,29 +167,29 @@ public class PuzzleZookeepersGorillasChefsDonuts : Puzzle
                 return false;
 			
 		}
-		else if (gFa > hFa&& hFa > 0) {
-			Blinkable[] sa = new Blinkable[gFa+hFa];
+		else if (gorillasFarshore > humansFarshore&& humansFarshore > 0) {
+			Blinkable[] sa = new Blinkable[gorillasFarshore+humansFarshore];
 			int k = 0;
 			
-			if (g1 == farshore) {
+			if (gorilla1Zone == farshore) {
 				sa[k++] = this.gorilla1;
 			}
-			if (g2 == farshore) {
+			if (gorilla2Zone == farshore) {
 				sa[k++] = this.gorilla2;
 			}
-			if (g3 == farshore) {
+			if (gorilla3Zone == farshore) {
 				sa[k++] = this.gorilla3;
 			}
-			if (zk1 == farshore) {
+			if (zookeeper1Zone == farshore) {
 				sa[k++] = this.zookeeper1;
 			}
-			if (zk2 == farshore) {
+			if (zookeeper2Zone == farshore) {
 				sa[k++] = this.zookeeper2;
 			}
-			if (rbZone == farshore) {
+			if (redBakerZone == farshore) {
 				sa[k++] = this.redBaker;
 			}
-			if (bbZone == farshore) {
+			if (blueBakerZone == farshore) {
 				sa[k++] = this.blueBaker;
 			}
 			
@@ -201,49 +197,49 @@ public class PuzzleZookeepersGorillasChefsDonuts : Puzzle
                 return false;
 			
 		}
-		else if (bdCa == 0 && rdCa > 0 && bdSCa > 0) {// donuts and baker rules
-			Blinkable[] sa = new Blinkable[rdCa + bdSCa];
+		else if (blueBakerForeshore == 0 && redBakerForeshore > 0 && blueDonutsForeshore > 0) {// donuts and baker rules
+			Blinkable[] sa = new Blinkable[redBakerForeshore + blueDonutsForeshore];
 			int k=0;
-			if (rbZone == foreshore) {
+			if (redBakerZone == foreshore) {
 				sa[k++] = this.redBaker;
 			}
-			if (bdZone == foreshore) {
+			if (blueDonuts1Zone == foreshore) {
 				sa[k++] = this.blueDonuts1;
 			}
 			AnnounceRuleViolation(ruleRedBakerVsOtherDonuts, sa);
                 return false;
 		}
-		else if (bdCs == 0 && rdCs > 0 && bdSCs > 0 ) {
-			Blinkable[] sa = new Blinkable[rdCs + bdSCs];
+		else if (blueBakerFarshore == 0 && redBakerFarshore > 0 && blueDonutsFarshore > 0 ) {
+			Blinkable[] sa = new Blinkable[redBakerFarshore + blueDonutsFarshore];
 			int k = 0;
-			if (rbZone == farshore) {
+			if (redBakerZone == farshore) {
 				sa[k++] = this.redBaker;
 			}
-			if (bdZone == farshore) {
+			if (blueDonuts1Zone == farshore) {
 				sa[k++] = this.blueDonuts1;
 			}
 			AnnounceRuleViolation(ruleRedBakerVsOtherDonuts, sa);
                 return false;
 		}
-		else if (rdCa == 0 && bdCa > 0 && rdSCa > 0) {
-			Blinkable[] sa = new Blinkable[bdCa + rdSCa];
+		else if (redBakerForeshore == 0 && blueBakerForeshore > 0 && redDonutsForeshore > 0) {
+			Blinkable[] sa = new Blinkable[blueBakerForeshore + redDonutsForeshore];
 			int k=0;
-			if (bbZone == foreshore) {
+			if (blueBakerZone == foreshore) {
 				sa[k++] = this.blueBaker;
 			}
-			if (rdZone == foreshore) {
+			if (redDonuts1Zone == foreshore) {
 				sa[k++] = this.redDonuts1;
 			}
 			AnnounceRuleViolation(ruleBlueBakerVsOtherDonuts, sa);
                 return false;
 		}
-		else if (rdCs == 0 && bdCs > 0 && rdSCs > 0) {
-			Blinkable[] sa = new Blinkable[bdCs + rdSCs];
+		else if (redBakerFarshore == 0 && blueBakerFarshore > 0 && redDonutsFarshore > 0) {
+			Blinkable[] sa = new Blinkable[blueBakerFarshore + redDonutsFarshore];
 			int k = 0;
-			if (bbZone == farshore) {
+			if (blueBakerZone == farshore) {
 				sa[k++] = this.blueBaker;
 			}
-			if (rdZone == farshore) {
+			if (redDonuts1Zone == farshore) {
 				sa[k++] = this.redDonuts1;
 			}
 			AnnounceRuleViolation(ruleBlueBakerVsOtherDonuts, sa);
