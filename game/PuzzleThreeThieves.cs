@@ -52,119 +52,119 @@ public class PuzzleThreeThieves : Puzzle
         // This is only possible because the individual men are never apart (even though they are part of the task).
         Zone zone_destination = (vehicle.shore == farshore) ? foreshore : farshore;
         // Checking cross of restricted zone
-        Zone otherMan1 = (manBig.GetZone() != vehicle) ? manBig.GetZone() : zone_destination;
-        Zone otherMan2 = (manMed.GetZone() != vehicle) ? manMed.GetZone() : zone_destination;
-        Zone politeMan = (manSmall.GetZone() != vehicle) ? manSmall.GetZone() : zone_destination;
-        Zone bagbig = (bagBig.GetZone() != vehicle) ? bagBig.GetZone() : zone_destination;
-        Zone bagmiddle = (bagMedium.GetZone() != vehicle) ? bagMedium.GetZone() : zone_destination;
-        Zone bagsmall = (bagSmall.GetZone() != vehicle) ? bagSmall.GetZone() : zone_destination;
+        Zone manBigZone = (manBig.GetZone() != vehicle) ? manBig.GetZone() : zone_destination;
+        Zone manMedZone = (manMed.GetZone() != vehicle) ? manMed.GetZone() : zone_destination;
+        Zone manSmallZone = (manSmall.GetZone() != vehicle) ? manSmall.GetZone() : zone_destination;
+        Zone bagBigZone = (bagBig.GetZone() != vehicle) ? bagBig.GetZone() : zone_destination;
+        Zone bagMediumZone = (bagMedium.GetZone() != vehicle) ? bagMedium.GetZone() : zone_destination;
+        Zone bagSmallZone = (bagSmall.GetZone() != vehicle) ? bagSmall.GetZone() : zone_destination;
 
         // Value of men and of bags on foreshore and farshore
-        int valueForeshore = 0;
-        int valueFarshore = 0;
-        int valueForeshoreSecondary = 0;
-        int valueFarshoreSecondary = 0;
+        int menValueForeshore = 0;
+        int menValueFarshore = 0;
+        int bagsValueForeshore = 0;
+        int bagsValueFarshore = 0;
 
-        int nbOBjectsForeshore = 0;
-        int nbOBjectsFarshore = 0;
-        int nbOBjectsForeshoreSecondary = 0;
-        int nbOBjectsFarshoreSecondary = 0;
+        int numMenForeshore = 0;
+        int numMenFarshore = 0;
+        int numBagsForeshore = 0;
+        int numBagsFarshore = 0;
         // Anything not on the foreshore is counted as farshore, so each entity lands on exactly
         // one side.
-        if (otherMan1 == foreshore)
+        if (manBigZone == foreshore)
         {
-            valueForeshore += BIG_BAG_VALUE;
-            nbOBjectsForeshore++;
+            menValueForeshore += BIG_BAG_VALUE;
+            numMenForeshore++;
         }
         else
         {
-            valueFarshore += BIG_BAG_VALUE;
-            nbOBjectsFarshore++;
+            menValueFarshore += BIG_BAG_VALUE;
+            numMenFarshore++;
         }
 
-        if (otherMan2 == foreshore)
+        if (manMedZone == foreshore)
         {
-            valueForeshore += MIDDLE_BAG_VALUE;
-            nbOBjectsForeshore++;
+            menValueForeshore += MIDDLE_BAG_VALUE;
+            numMenForeshore++;
         }
         else
         {
-            valueFarshore += MIDDLE_BAG_VALUE;
-            nbOBjectsFarshore++;
+            menValueFarshore += MIDDLE_BAG_VALUE;
+            numMenFarshore++;
         }
 
-        if (politeMan == foreshore)
+        if (manSmallZone == foreshore)
         {
-            valueForeshore += SMALL_BAG_VALUE;
-            nbOBjectsForeshore++;
+            menValueForeshore += SMALL_BAG_VALUE;
+            numMenForeshore++;
         }
         else
         {
-            valueFarshore += SMALL_BAG_VALUE;
-            nbOBjectsFarshore++;
+            menValueFarshore += SMALL_BAG_VALUE;
+            numMenFarshore++;
         }
 
-        if (bagbig == foreshore)
+        if (bagBigZone == foreshore)
         {
-            valueForeshoreSecondary += BIG_BAG_VALUE;
-            nbOBjectsForeshoreSecondary++;
+            bagsValueForeshore += BIG_BAG_VALUE;
+            numBagsForeshore++;
         }
         else
         {
-            valueFarshoreSecondary += BIG_BAG_VALUE;
-            nbOBjectsFarshoreSecondary++;
+            bagsValueFarshore += BIG_BAG_VALUE;
+            numBagsFarshore++;
         }
 
-        if (bagmiddle == foreshore)
+        if (bagMediumZone == foreshore)
         {
-            valueForeshoreSecondary += MIDDLE_BAG_VALUE;
-            nbOBjectsForeshoreSecondary++;
+            bagsValueForeshore += MIDDLE_BAG_VALUE;
+            numBagsForeshore++;
         }
         else
         {
-            valueFarshoreSecondary += MIDDLE_BAG_VALUE;
-            nbOBjectsFarshoreSecondary++;
+            bagsValueFarshore += MIDDLE_BAG_VALUE;
+            numBagsFarshore++;
         }
 
-        if (bagsmall == foreshore)
+        if (bagSmallZone == foreshore)
         {
-            valueForeshoreSecondary += SMALL_BAG_VALUE;
-            nbOBjectsForeshoreSecondary++;
+            bagsValueForeshore += SMALL_BAG_VALUE;
+            numBagsForeshore++;
         }
         else
         {
-            valueFarshoreSecondary += SMALL_BAG_VALUE;
-            nbOBjectsFarshoreSecondary++;
+            bagsValueFarshore += SMALL_BAG_VALUE;
+            numBagsFarshore++;
         }
 
         // If the men on the foreshore are worth less than the bags there and there are men on the foreshore.
-        if (valueForeshore < valueForeshoreSecondary && valueForeshore > 0)
+        if (menValueForeshore < bagsValueForeshore && menValueForeshore > 0)
         {
             // Sized to every man and bag on that shore, and the checks below add exactly that many
             // entries, so the whole shore blinks.
-            Blinkable[] sa = new Blinkable[nbOBjectsForeshore + nbOBjectsForeshoreSecondary];
+            Blinkable[] sa = new Blinkable[numMenForeshore + numBagsForeshore];
             int i = 0;
-            if (otherMan1 == foreshore)
+            if (manBigZone == foreshore)
             {
                 sa[i++] = manBig;
             }
-            if (otherMan2 == foreshore)
+            if (manMedZone == foreshore)
             {
                 sa[i++] = manMed;
             }
-            if (politeMan == foreshore)
+            if (manSmallZone == foreshore)
             {
                 sa[i++] = manSmall;
             }
-            if (bagbig == foreshore)
+            if (bagBigZone == foreshore)
             {
                 sa[i++] = bagBig;
             }
-            if (bagmiddle == foreshore)
+            if (bagMediumZone == foreshore)
             {
                 sa[i++] = bagMedium;
             }
-            if (bagsmall == foreshore)
+            if (bagSmallZone == foreshore)
             {
                 sa[i++] = bagSmall;
             }
@@ -172,31 +172,31 @@ public class PuzzleThreeThieves : Puzzle
             return false;
         }
         // If the men on the far shore are worth less than the bags there and there are men on the far shore.
-        else if (valueFarshore < valueFarshoreSecondary && valueFarshore > 0)
+        else if (menValueFarshore < bagsValueFarshore && menValueFarshore > 0)
         {
-            Blinkable[] sa = new Blinkable[nbOBjectsFarshore + nbOBjectsFarshoreSecondary];
+            Blinkable[] sa = new Blinkable[numMenFarshore + numBagsFarshore];
             int i = 0;
-            if (otherMan1 == farshore)
+            if (manBigZone == farshore)
             {
                 sa[i++] = manBig;
             }
-            if (otherMan2 == farshore)
+            if (manMedZone == farshore)
             {
                 sa[i++] = manMed;
             }
-            if (politeMan == farshore)
+            if (manSmallZone == farshore)
             {
                 sa[i++] = manSmall;
             }
-            if (bagbig == farshore)
+            if (bagBigZone == farshore)
             {
                 sa[i++] = bagBig;
             }
-            if (bagmiddle == farshore)
+            if (bagMediumZone == farshore)
             {
                 sa[i++] = bagMedium;
             }
-            if (bagsmall == farshore)
+            if (bagSmallZone == farshore)
             {
                 sa[i++] = bagSmall;
             }
