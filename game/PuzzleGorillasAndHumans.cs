@@ -74,48 +74,48 @@ public class PuzzleGorillasAndHumans : Puzzle
 
       // --------------------------------------------------------------------------------------------------------------------------------
       // Do check 'when there are more gorillas than humans, the gorillas eat the humans'
-      int gorillaInFS = 0;
-      int humanInFS = 0;
-      int gorillaInHS = 0;
-      int humanInHS = 0;
+      int gorillaInForeshore = 0;
+      int humanInForeshore = 0;
+      int gorillaInFarshore = 0;
+      int humanInFarshore = 0;
 
       if ( gorilla1Zone == foreshore )
-         gorillaInFS++;
+         gorillaInForeshore++;
       else
-         gorillaInHS++;
+         gorillaInFarshore++;
 
       if ( gorilla2Zone == foreshore )
-         gorillaInFS++;
+         gorillaInForeshore++;
       else
-         gorillaInHS++;
+         gorillaInFarshore++;
 
       if ( gorilla3Zone == foreshore )
-         gorillaInFS++;
+         gorillaInForeshore++;
       else
-         gorillaInHS++;
+         gorillaInFarshore++;
 
       if ( human1Zone == foreshore )
-         humanInFS++;
+         humanInForeshore++;
       else
-         humanInHS++;
+         humanInFarshore++;
 
       if ( human2Zone == foreshore )
-         humanInFS++;
+         humanInForeshore++;
       else
-         humanInHS++;
+         humanInFarshore++;
 
       if ( human3Zone == foreshore )
-         humanInFS++;
+         humanInForeshore++;
       else
-         humanInHS++;
+         humanInFarshore++;
 
       // A shore with no humans is allowed to hold any number of gorillas. For example, 2 gorillas
       // with 1 human fails, but 3 gorillas with 0 humans passes.
-      if ( gorillaInFS > humanInFS && humanInFS != 0 )
+      if ( gorillaInForeshore > humanInForeshore && humanInForeshore != 0 )
       {
          // Everyone on that shore is flagged, gorillas and humans alike. The array size equals
          // both counts added together.
-         Entity[] aux = new Entity[ gorillaInFS + humanInFS ];
+         Entity[] aux = new Entity[ gorillaInForeshore + humanInForeshore ];
          int counter = 0;
 
          if ( gorilla1Zone == foreshore )
@@ -140,9 +140,9 @@ public class PuzzleGorillasAndHumans : Puzzle
          return false;
       }
 
-      if ( gorillaInHS > humanInHS && humanInHS != 0 )
+      if ( gorillaInFarshore > humanInFarshore && humanInFarshore != 0 )
       {
-         Entity[] aux = new Entity[ gorillaInHS + humanInHS ];
+         Entity[] aux = new Entity[ gorillaInFarshore + humanInFarshore ];
          int counter = 0;
 
          // This side is tested against farshore by name. That matches the else-branches above only
