@@ -181,7 +181,7 @@ public class LevelGalleryDial : MonoBehaviour
 		// An out-of-range selection skips the whole update and leaves the layout as it is.
 		if (selectedLevelIndice >= 0 && selectedLevelIndice < levelBtns.Length) {
 			
-			Vector3 dbgPos = new Vector3(0 , 0 ,0);
+			Vector3 buttonPos = new Vector3(0 , 0 ,0);
 			Vector3 scale = new Vector3(0.5f , 0.5f, 1);
 			
 			// Button [0] is default pos
@@ -224,17 +224,17 @@ public class LevelGalleryDial : MonoBehaviour
 				
 				// Positions build up from left to right: half the width plus padding before the
 				// centre, and the same again after it.
-				dbgPos.x += ((btn.width/2.0f) * btn.transform.localScale.x); 
-				dbgPos.x += ((btn.width * paddingFraction) * btn.transform.localScale.x); 
+				buttonPos.x += ((btn.width/2.0f) * btn.transform.localScale.x); 
+				buttonPos.x += ((btn.width * paddingFraction) * btn.transform.localScale.x); 
 				
-				btn.transform.localPosition = dbgPos;
+				btn.transform.localPosition = buttonPos;
 				
 				// container to pos
 				if (j==selectedLevelIndice) {
 					if (!isDragging) {
 						// Moving the container by minus the centre's x brings the selected button
 						// to the middle.
-						containerOrigin.x = -dbgPos.x;
+						containerOrigin.x = -buttonPos.x;
 						if (instantScroll)
 							containerGO.transform.localPosition = containerOrigin;
 						else
@@ -246,8 +246,8 @@ public class LevelGalleryDial : MonoBehaviour
 					}
 				}
 				
-				dbgPos.x += ((btn.width/2.0f) * btn.transform.localScale.x); 
-				dbgPos.x += ((btn.width * paddingFraction) * btn.transform.localScale.x); 
+				buttonPos.x += ((btn.width/2.0f) * btn.transform.localScale.x); 
+				buttonPos.x += ((btn.width * paddingFraction) * btn.transform.localScale.x); 
 				
 				// Unlock state is read every frame; HashPrefs serves cached values without going
 				// to disk.
@@ -257,7 +257,7 @@ public class LevelGalleryDial : MonoBehaviour
 			}
 			
 			// bgBtn resize
-			bgBtn.SetSize( dbgPos.x, bgBtn.height );
+			bgBtn.SetSize( buttonPos.x, bgBtn.height );
 			
 			// Next/Prev image alpha adjust
 			if (selectedLevelIndice == 0) {
