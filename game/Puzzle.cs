@@ -8,7 +8,7 @@ public class Puzzle : MonoBehaviour
     // IMPORTANT: must set this in the inspector per-scene
     public int id;
 
-    // Puzzle-?ic info ("inventory")
+    // Puzzle-specific info ("inventory")
     // 1. specify the rules you want this puzzle to use and we can write more around this
     public PuzzleRule[] mainRules; // special rules can have special scripts
 

@@ -67,8 +67,7 @@ public class SFX : MonoBehaviour
 		
 		// The following code is for a singleton object.
 		if ( s_Instance != null ) {
-			// A duplicate only logs an error. It is not destroyed and keeps a null AudioSource
-			// lookup skipped, so playing on it would fail.
+			// A duplicate only logs an error; it is not destroyed.
 			Debug.LogError("You can only have one instance of this singleton object in existence.");
 		}
 		else {

@@ -169,7 +169,7 @@ public class Vehicle : Zone, Blinkable {
 	
 	float GetTransferFactor() {
 		
-		float i = 0; // this governs how we move the acumen object when transferring
+		float i = 0; // this governs how we move the vehicle when transferring
 		for (int count = 0;count < occupants.Length;count++) {
 			if (occupants[count].transferFactor > i) {
 				i = occupants[count].transferFactor;
