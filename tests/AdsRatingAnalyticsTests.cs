@@ -6,7 +6,7 @@ using TORVONO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10 to 13: earning coins, ads, the rating prompt and analytics.</summary>
+/// <summary>Earning coins, ads, the rating prompt and analytics.</summary>
 public class AdsRatingAnalyticsTests : GameTest
 {
     void OpenEarnCoinsInLevel0()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2 to 6, 8 and 9: main menu, more info, level dial, unlocking, intro, pause menu and hints.</summary>
+/// <summary>Main menu, more info, level dial, unlocking, intro, pause menu and hints.</summary>
 public class MenuTests : GameTest
 {
     [Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 17: progress is kept.</summary>
+/// <summary>Progress is kept.</summary>
 public class ProgressTests : GameTest
 {
     [Fact]

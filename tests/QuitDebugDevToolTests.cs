@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 14 to 16: the quit dialog, the debug overlay and the dev tools.</summary>
+/// <summary>The quit dialog, the debug overlay and the dev tools.</summary>
 public class QuitDebugDevToolTests : GameTest
 {
     [Fact]

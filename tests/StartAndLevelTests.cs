@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1, the start, and job 7, playing the twenty levels.</summary>
+/// <summary>The start, and playing the twenty levels.</summary>
 public class StartAndLevelTests : GameTest
 {
     [Theory]
